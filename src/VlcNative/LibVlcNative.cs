@@ -1,0 +1,174 @@
+using System;
+using System.Text;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace VlcNative
+{
+    internal static class LibVlcNative//libvlc
+    {
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_new", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        static extern IntPtr LibvlcNew(int argc, IntPtr argv);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_release", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcRelease(IntPtr inst);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_get_version", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern string LibvlcGetVersion();
+
+
+
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_new_location", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        static extern IntPtr LibvlcMediaNewLocation(IntPtr p_instance, IntPtr psz_mrl);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_new_path", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        static extern IntPtr LibvlcMediaNewPath(IntPtr p_instance, IntPtr path);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_release", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaRelease(IntPtr p_md);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_new", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern IntPtr LibvlcMediaPlayerNew(IntPtr p_libvlc_instance);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_media", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerSetMedia(IntPtr p_mi, IntPtr p);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_hwnd", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerSetHwnd(IntPtr p_mi, int drawable);
+
+        
+
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_play", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerPlay(IntPtr p_mi);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_pause", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerPause(IntPtr p_md);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_stop", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerStop(IntPtr p_mi);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_parse", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaParse(IntPtr p_md);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_rate", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LibvlcMediaPlayerSetRate(IntPtr p_mi, float rate);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_get_duration", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern long LibvlcMediaGetDuration(IntPtr p_md);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_get_time", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern long LibvlcMediaPlayerGetTime(IntPtr p_md);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_time", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerSetTime(IntPtr p_md, long i_time);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_release", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerRelease(IntPtr p_md);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_audio_get_volume", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LibvlcAudioGetVolume(IntPtr p_mi);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_audio_set_volume", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcAudioSetVolume(IntPtr p_mi, int i_volume);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_set_fullscreen", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcSetFullscreen(IntPtr p_mi, int id);
+
+        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        public static IntPtr CreateInstance(string[] args)
+        {
+            LibVlcNative.ArgvBlock block = default(LibVlcNative.ArgvBlock);
+            block.Pointers = new IntPtr[11];
+            int index;
+            for (index = 0; index < args.Length; index++)
+            {
+                ref IntPtr slot = ref block.Pointers[index];
+                slot = Marshal.StringToHGlobalAnsi(args[index]);
+            }
+            IntPtr buffer = IntPtr.Zero;
+            int size;
+            int freeIndex;
+            IntPtr result;
+            try
+            {
+                size = Marshal.SizeOf(typeof(LibVlcNative.ArgvBlock));
+                buffer = Marshal.AllocHGlobal(size);
+                Marshal.StructureToPtr(block, buffer, false);
+                result = LibVlcNative.LibvlcNew(args.Length, buffer);
+            }
+            finally
+            {
+                for (freeIndex = 0; freeIndex < args.Length + 1; freeIndex++)
+                {
+                    bool flag = block.Pointers[freeIndex] != IntPtr.Zero;
+                    if (flag)
+                    {
+                        Marshal.FreeHGlobal(block.Pointers[freeIndex]);
+                    }
+                }
+                bool flag2 = buffer != IntPtr.Zero;
+                if (flag2)
+                {
+                    Marshal.FreeHGlobal(buffer);
+                }
+            }
+            return result;
+        }
+
+
+        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        public static IntPtr NewMediaFromPath(IntPtr instance, string path)
+        {
+            IntPtr result;
+            IntPtr intPtr = IntPtr.Zero;
+            try
+            {
+                byte[] array = Encoding.UTF8.GetBytes(path);
+                intPtr = Marshal.AllocHGlobal(array.Length + 1);
+                Marshal.Copy(array, 0, intPtr, array.Length);
+                Marshal.WriteByte(intPtr, array.Length, 0);
+                result = LibVlcNative.LibvlcMediaNewPath(instance, intPtr);
+            }
+            finally
+            {
+                bool flag = intPtr != IntPtr.Zero;
+                if (flag)
+                {
+                    Marshal.FreeHGlobal(intPtr);
+                }
+            }
+            return result;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        public static IntPtr NewMediaFromLocation(IntPtr instance, string location)
+        {
+            IntPtr result;
+            IntPtr intPtr = IntPtr.Zero;
+            try
+            {
+                byte[] array = Encoding.UTF8.GetBytes(location);
+                intPtr = Marshal.AllocHGlobal(array.Length + 1);
+                Marshal.Copy(array, 0, intPtr, array.Length);
+                Marshal.WriteByte(intPtr, array.Length, 0);
+                result = LibVlcNative.LibvlcMediaNewLocation(instance, intPtr);
+            }
+            finally
+            {
+                bool flag = intPtr != IntPtr.Zero;
+                if (flag)
+                {
+                    Marshal.FreeHGlobal(intPtr);
+                }
+            }
+            return result;
+        }
+        internal struct ArgvBlock
+        {
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 11)]
+            public IntPtr[] Pointers;
+        }
+    }
+}
