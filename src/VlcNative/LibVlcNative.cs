@@ -37,6 +37,9 @@ namespace VlcNative
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_hwnd", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
         public static extern void LibvlcMediaPlayerSetHwnd(IntPtr p_mi, int drawable);
+        [System.Security.SuppressUnmanagedCodeSecurity]
+        [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_xwindow", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void LibvlcMediaPlayerSetXwindow(IntPtr p_mi, uint drawable);
 
         
 

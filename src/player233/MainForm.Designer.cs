@@ -212,6 +212,7 @@ namespace Vlc
             this.timer1.Enabled = true;
             this.timer1.Interval = 1000;
             this.timer1.Tick += new EventHandler(this.timer1_Tick);
+            this.timer1.Tick += new EventHandler(this.MoveWatermark);
             this.StopButton.BackColor = Color.Transparent;
             this.StopButton.BaseColor = Color.White;
             this.StopButton.ControlState = CCWin.SkinClass.ControlState.Normal;

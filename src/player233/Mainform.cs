@@ -434,7 +434,7 @@ namespace Vlc
         this.HideButton.NormlBack = global::player233.Properties.Resources.ImageAsset07();
         this.HideButton.MouseBack = global::player233.Properties.Resources.ImageAsset07();
         this.HideButton.DownBack = global::player233.Properties.Resources.ImageAsset07();
-        this.Width = 0x52a;
+        this.Width = 0x532;
         this.PlayerPanel.Location = new Point(410, 0x23);
         this.FindPanel.Show();
         if (this.dgv1.Rows.Count == 0)
@@ -532,6 +532,7 @@ namespace Vlc
         byte[] Key = Encoding.UTF8.GetBytes(key);
 
         byte[] Iv = Encoding.UTF8.GetBytes(iv);
+        Array.Resize(ref Iv, 8);
         DESCryptoServiceProvider sp = new DESCryptoServiceProvider();
 
         using (MemoryStream ms = new MemoryStream())
@@ -623,11 +624,11 @@ namespace Vlc
                     string ecd = DES_Decrypt(e, "2MFOPTX3", "mirevio");
 
                     string teadchername = ecd.Substring(0, ecd.IndexOf("|||"));
-                    string playurl = ecd.Substring(ecd.LastIndexOf("|||") + 2);
-                    string title = ecd.Substring(ecd.IndexOf("|||") + 2);
+                    string playurl = ecd.Substring(ecd.LastIndexOf("|||") + 3);
+                    string title = ecd.Substring(ecd.IndexOf("|||") + 3);
                     title = title.Substring(0, title.IndexOf("|||"));
-                    string lessonid = ecd.Substring(ecd.IndexOf("|||") + 2);
-                    lessonid = lessonid.Substring(lessonid.IndexOf("|||") + 2);
+                    string lessonid = ecd.Substring(ecd.IndexOf("|||") + 3);
+                    lessonid = lessonid.Substring(lessonid.IndexOf("|||") + 3);
                     lessonid = lessonid.Substring(0, lessonid.IndexOf("|||"));
 
                     playurl = DES_Decrypt(playurl, "2MFOPTX3", "mirevio");
