@@ -106,6 +106,13 @@ namespace player233.Tests
       Raise(form.dgv1, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, row));
     }
 
+    // Pastes the link and presses 搜索.
+    private static void Search(MainForm form, string link)
+    {
+      Field<Control>(form, "UrlTextBox").Text = link;
+      Field<Button>(form, "SearchButton").PerformClick();
+    }
+
     // Plays the sample lesson from the list and waits until its time label moves.
     private static void PlaySample(MainForm form)
     {
@@ -311,8 +318,7 @@ namespace player233.Tests
     {
       WithForm(form =>
       {
-        Field<Control>(form, "UrlTextBox").Text = SampleLink;
-        Field<Button>(form, "SearchButton").PerformClick();
+        Search(form, SampleLink);
         Pump(() => form.dgv1.Rows.Count == 3, 10000);
         Assert.Equal(3, form.dgv1.Rows.Count);
         Assert.Equal("王老师-第一课 认识直播", form.dgv1.Rows[0].Cells[0].Value);
@@ -328,10 +334,8 @@ namespace player233.Tests
     {
       WithForm(form =>
       {
-        Button search = Field<Button>(form, "SearchButton");
-        Assert.Equal("请粘贴正确的直播链接", MessageOf(() => search.PerformClick()));
-        Field<Control>(form, "UrlTextBox").Text = "http://smart.lorlatia.net/live/index.html?classid=1001";
-        Assert.Equal("请粘贴正确的直播链接", MessageOf(() => search.PerformClick()));
+        Assert.Equal("请粘贴正确的直播链接", MessageOf(() => Search(form, "")));
+        Assert.Equal("请粘贴正确的直播链接", MessageOf(() => Search(form, "http://smart.lorlatia.net/live/index.html?classid=1001")));
         Assert.Equal(0, form.dgv1.Rows.Count);
       });
     }
@@ -341,9 +345,7 @@ namespace player233.Tests
     {
       WithForm(form =>
       {
-        Field<Control>(form, "UrlTextBox").Text = "http://smart.lorlatia.net/raltaTor/live/index.html?classid=9999";
-        string message = MessageOf(() => Field<Button>(form, "SearchButton").PerformClick());
-        Assert.StartsWith("ic查询服务器异常", message);
+        Assert.StartsWith("ic查询服务器异常", MessageOf(() => Search(form, "http://smart.lorlatia.net/raltaTor/live/index.html?classid=9999")));
         Assert.Equal(0, form.dgv1.Rows.Count);
       });
     }
@@ -353,8 +355,7 @@ namespace player233.Tests
     {
       WithForm(form =>
       {
-        Field<Control>(form, "UrlTextBox").Text = SampleLink;
-        Field<Button>(form, "SearchButton").PerformClick();
+        Search(form, SampleLink);
         Pump(() => form.dgv1.Rows.Count == 3, 10000);
         Assert.Equal("亲!还没有该课程", MessageOf(() => DoubleClick(form, 2)));
         Assert.False(form.media_is_open);
