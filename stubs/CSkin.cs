@@ -47,7 +47,7 @@ namespace CCWin
       get { return new Rectangle(this.CloseRect.X - this.MiniSize.Width, 0, this.MiniSize.Width, this.MiniSize.Height); }
     }
 
-    private static Image Pick(ControlState state, Image normal, Image mouse, Image down)
+    internal static Image Pick(ControlState state, Image normal, Image mouse, Image down)
     {
       return state == ControlState.Pressed ? down : state == ControlState.Hover ? mouse : normal;
     }
@@ -183,8 +183,7 @@ namespace CCWin.SkinControl
 
     protected override void OnPaint(PaintEventArgs e)
     {
-      Image image = this.ControlState == ControlState.Pressed ? this.DownBack
-        : this.ControlState == ControlState.Hover ? this.MouseBack : this.NormlBack;
+      Image image = CCSkinMain.Pick(this.ControlState, this.NormlBack, this.MouseBack, this.DownBack);
       this.OnPaintBackground(e);
       if (this.DrawType == DrawStyle.Img && image != null)
       {
