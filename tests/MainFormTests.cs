@@ -52,8 +52,8 @@ namespace player233.Tests
       Raise(slider, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, 1, 0));
     }
 
-    // Runs action and returns the text of the message box it opens, which is closed.
-    private static string MessageOf(Action action)
+    // Runs action and returns the text of the message box it opens, which is closed; null if done holds first.
+    private static string MessageOf(Action action, Func<bool> done = null)
     {
       string text = null;
       System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -69,7 +69,7 @@ namespace player233.Tests
       };
       timer.Start();
       action();
-      Pump(() => text != null, 20000);
+      Pump(() => text != null || (done != null && done()), 20000);
       timer.Stop();
       return text;
     }
@@ -318,14 +318,15 @@ namespace player233.Tests
     {
       WithForm(form =>
       {
-        Search(form, SampleLink);
-        Pump(() => form.dgv1.Rows.Count == 3, 10000);
+        Assert.Null(MessageOf(() => Search(form, SampleLink), () => form.dgv1.Rows.Count == 3));
         Assert.Equal(3, form.dgv1.Rows.Count);
         Assert.Equal("王老师-第一课 认识直播", form.dgv1.Rows[0].Cells[0].Value);
         Assert.Equal("1001", form.dgv1.Rows[0].Cells[1].Value);
         Assert.Equal("http://smart.lorlatia.net/media/sample.flv", form.dgv1.Rows[0].Cells[2].Value);
         Assert.Equal("李老师-第三课 尚未上传", form.dgv1.Rows[2].Cells[0].Value);
         Assert.False(Field<Control>(form, "LoadingBox").Visible);
+        Assert.Null(MessageOf(() => Search(form, "http://smart.lorlatia.net/raltaTor/live/play.html?classid=1001&user_id=1001&customer_id=2"), () => form.dgv1.Rows.Count == 1));
+        Assert.Equal("张老师-第一课 课后答疑", form.dgv1.Rows[0].Cells[0].Value);
       });
     }
 

@@ -15,7 +15,7 @@ namespace VlcNative
         public static extern void LibvlcRelease(IntPtr inst);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_get_version", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern string LibvlcGetVersion();
+        public static extern IntPtr LibvlcGetVersion();
 
 
 
@@ -104,7 +104,7 @@ namespace VlcNative
             }
             finally
             {
-                for (freeIndex = 0; freeIndex < args.Length + 1; freeIndex++)
+                for (freeIndex = 0; freeIndex < args.Length; freeIndex++)
                 {
                     bool flag = block.Pointers[freeIndex] != IntPtr.Zero;
                     if (flag)

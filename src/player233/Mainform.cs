@@ -299,7 +299,10 @@ namespace Vlc
 
     private void volumeTrackBar_ValueChanged(object sender, EventArgs e)
     {
-      this.SavedVolume = this.volumeTrackBar.Value;
+      if (this.volumeTrackBar.Value != 0)
+      {
+        this.SavedVolume = this.volumeTrackBar.Value;
+      }
       this.player.SetVolume(this.volumeTrackBar.Value);
       if (this.volumeTrackBar.Value == 0)
       {
@@ -574,9 +577,9 @@ namespace Vlc
       this.dgv1.Rows.Clear();
       string classid = "";
       if (this.UrlTextBox.Text.Contains("index.html")){
-          classid = this.UrlTextBox.Text.Substring(this.UrlTextBox.Text.LastIndexOf("index.html")+4);
+          classid = this.UrlTextBox.Text.Substring(this.UrlTextBox.Text.LastIndexOf("index.html")+10);
       } else {
-        classid = this.UrlTextBox.Text.Substring(this.UrlTextBox.Text.LastIndexOf("&user_id=")+7);
+        classid = this.UrlTextBox.Text.Substring(this.UrlTextBox.Text.LastIndexOf("&user_id=")+9);
         classid = classid.Substring(0,classid.IndexOf("&customer_id"));
       }
       classid = SHA1(classid, Encoding.UTF8);
