@@ -85,7 +85,7 @@ namespace player233.Tests
       }
       finally
       {
-        Field<MediaPlayer>(form, "player").Pause();
+        Field<MediaPlayer>(form, "player").Stop();
         form.Hide();
         form.Dispose();
       }

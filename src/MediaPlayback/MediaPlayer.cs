@@ -83,20 +83,18 @@ namespace MediaPlayback
       LibVlcNative.LibvlcAudioSetVolume(this.player, mute ? 0 : this.volume);
     }
 
-    // Holds playback (libvlc's pause).
-    public void ReleasePlayer()
+    public void Pause()
     {
       LibVlcNative.LibvlcMediaPlayerPause(this.player);
     }
 
-    // Sets playback going again from the player's time (libvlc's play).
-    public void Stop()
+    // Sets playback going again from the player's time.
+    public void Play()
     {
       LibVlcNative.LibvlcMediaPlayerPlay(this.player);
     }
 
-    // Ends playback (libvlc's stop).
-    public void Pause()
+    public void Stop()
     {
       LibVlcNative.LibvlcMediaPlayerStop(this.player);
     }

@@ -236,7 +236,7 @@ namespace Vlc
     {
       if (this.is_playinig)
       {
-        this.player.ReleasePlayer();
+        this.player.Pause();
         this.timer1.Stop();
         this.is_playinig = false;
         this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset17();
@@ -246,7 +246,7 @@ namespace Vlc
       else
       {
         this.player.SetTime((double)(this.ProtrackBar.Value / 10));
-        this.player.Stop();
+        this.player.Play();
         this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
         this.timer1.Start();
         this.is_playinig = true;
@@ -259,7 +259,7 @@ namespace Vlc
 
     private void backfive_Click(object sender, EventArgs e)
     {
-      this.player.ReleasePlayer();
+      this.player.Pause();
       int num = ((int)this.player.GetTime()) - 5;
       if (num > 0)
       {
@@ -269,7 +269,7 @@ namespace Vlc
       {
         this.player.SetTime(0.0);
       }
-      this.player.Stop();
+      this.player.Play();
       this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
       this.is_playinig = true;
       this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset14();
@@ -279,7 +279,7 @@ namespace Vlc
 
     private void gofive_Click(object sender, EventArgs e)
     {
-      this.player.ReleasePlayer();
+      this.player.Pause();
       int num = ((int)this.player.GetTime()) + 5;
       if (num > 0)
       {
@@ -289,7 +289,7 @@ namespace Vlc
       {
         this.player.SetTime(0.0);
       }
-      this.player.Stop();
+      this.player.Play();
       this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
       this.is_playinig = true;
       this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset14();
@@ -351,7 +351,7 @@ namespace Vlc
           if (this.ProtrackBar.Value >= this.ProtrackBar.Maximum)
           {
             Console.Write("-------时间等于最大值，双元播放停止！-----");
-            this.player.Pause();
+            this.player.Stop();
             this.timer1.Stop();
             this.PlayinfoLabel.Text = "";
             this.DurationLabel.Text = "00:00:00/00:00:00";
@@ -397,7 +397,7 @@ namespace Vlc
         this.PlayerPanel.Location = new Point(410, 0x23);
       }
       this.Width = 410;
-      this.player.Pause();
+      this.player.Stop();
       this.timer1.Stop();
       this.is_playinig = false;
       this.media_is_open = false;
@@ -695,7 +695,7 @@ namespace Vlc
 
     private void trackBar1_Scroll(object sender, EventArgs e)
     {
-      this.player.ReleasePlayer();
+      this.player.Pause();
       float num = ((float)this.RatetrackBar.Value) / 10f;
       if (this.RatetrackBar.Value == 10)
       {
@@ -709,7 +709,7 @@ namespace Vlc
       }
       this.player.SetRate(num);
       this.timer1.Interval = ((int)num) * 0x3e8;
-      this.player.Stop();
+      this.player.Play();
     }
 
     public int RowIndex = 0;
