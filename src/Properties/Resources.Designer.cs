@@ -41,76 +41,112 @@ namespace player233.Properties {
             }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset01() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset01")));
+        internal static global::System.Drawing.Bitmap WatermarkImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("WatermarkImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset02() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset02")));
+        internal static global::System.Drawing.Bitmap CloseNormalImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("CloseNormalImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset03() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset03")));
+        internal static global::System.Drawing.Bitmap CloseHoverImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("CloseHoverImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset04() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset04")));
+        internal static global::System.Drawing.Bitmap CloseDownImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("CloseDownImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset05() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset05")));
+        internal static global::System.Drawing.Bitmap DownloadImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("DownloadImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset07() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset07")));
+        internal static global::System.Drawing.Bitmap HideListImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("HideListImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset12() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset12")));
+        internal static global::System.Drawing.Bitmap MiniHoverImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("MiniHoverImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset13() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset13")));
+        internal static global::System.Drawing.Bitmap MiniDownImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("MiniDownImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset14() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset14")));
+        internal static global::System.Drawing.Bitmap PauseImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("PauseImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset16() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset16")));
+        internal static global::System.Drawing.Bitmap EmptyTipImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("EmptyTipImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset17() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset17")));
+        internal static global::System.Drawing.Bitmap PlayImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("PlayImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset18() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset18")));
+        internal static global::System.Drawing.Bitmap PlayHoverImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("PlayHoverImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset19() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset19")));
+        internal static global::System.Drawing.Bitmap ShowListImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ShowListImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap ImageAsset20() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ImageAsset20")));
+        internal static global::System.Drawing.Bitmap StopImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("StopImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap PauseHoverImage() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("PauseHoverImage")));
+        internal static global::System.Drawing.Bitmap PauseHoverImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("PauseHoverImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap MuteImage() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("MuteImage")));
+        internal static global::System.Drawing.Bitmap MuteImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("MuteImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap VolumeImage() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("VolumeImage")));
+        internal static global::System.Drawing.Bitmap VolumeImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("VolumeImage")));
+            }
         }
         
-        internal static global::System.Drawing.Bitmap MiniNormalImage() {
-            return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("MiniNormalImage")));
+        internal static global::System.Drawing.Bitmap MiniNormalImage {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("MiniNormalImage")));
+            }
         }
     }
 }

@@ -154,7 +154,7 @@ namespace Vlc
       this.media_is_open = false;
       this.volumeTrackBar.Value = 50;
       this.player.SetVolume(this.volumeTrackBar.Value);
-      this.WatermarkBox.Image = global::player233.Properties.Resources.ImageAsset01();
+      this.WatermarkBox.Image = global::player233.Properties.Resources.WatermarkImage;
       this.WatermarkBox.BringToFront();
       this.tip.ShowAlways = true;
       this.tip.SetToolTip(this.PlayButton, "播放");
@@ -239,9 +239,9 @@ namespace Vlc
         this.player.Pause();
         this.timer1.Stop();
         this.is_playinig = false;
-        this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset17();
-        this.PlayButton.MouseBack = global::player233.Properties.Resources.ImageAsset18();
-        this.PlayButton.DownBack = global::player233.Properties.Resources.ImageAsset17();
+        this.PlayButton.NormlBack = global::player233.Properties.Resources.PlayImage;
+        this.PlayButton.MouseBack = global::player233.Properties.Resources.PlayHoverImage;
+        this.PlayButton.DownBack = global::player233.Properties.Resources.PlayImage;
       }
       else
       {
@@ -250,9 +250,9 @@ namespace Vlc
         this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
         this.timer1.Start();
         this.is_playinig = true;
-        this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset14();
-        this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage();
-        this.PlayButton.DownBack = global::player233.Properties.Resources.ImageAsset14();
+        this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
+        this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage;
+        this.PlayButton.DownBack = global::player233.Properties.Resources.PauseImage;
         this.media_is_open = true;
       }
     }
@@ -272,9 +272,9 @@ namespace Vlc
       this.player.Play();
       this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
       this.is_playinig = true;
-      this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset14();
-      this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage();
-      this.PlayButton.DownBack = global::player233.Properties.Resources.ImageAsset14();
+      this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
+      this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage;
+      this.PlayButton.DownBack = global::player233.Properties.Resources.PauseImage;
     }
 
     private void gofive_Click(object sender, EventArgs e)
@@ -292,9 +292,9 @@ namespace Vlc
       this.player.Play();
       this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
       this.is_playinig = true;
-      this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset14();
-      this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage();
-      this.PlayButton.DownBack = global::player233.Properties.Resources.ImageAsset14();
+      this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
+      this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage;
+      this.PlayButton.DownBack = global::player233.Properties.Resources.PauseImage;
     }
 
     private void volumeTrackBar_ValueChanged(object sender, EventArgs e)
@@ -306,11 +306,11 @@ namespace Vlc
       this.player.SetVolume(this.volumeTrackBar.Value);
       if (this.volumeTrackBar.Value == 0)
       {
-        this.volumePic.Image = global::player233.Properties.Resources.MuteImage();
+        this.volumePic.Image = global::player233.Properties.Resources.MuteImage;
       }
       else
       {
-        this.volumePic.Image = global::player233.Properties.Resources.VolumeImage();
+        this.volumePic.Image = global::player233.Properties.Resources.VolumeImage;
       }
     }
 
@@ -320,14 +320,14 @@ namespace Vlc
       {
         this.volumeTrackBar.Value = 0;
         this.player.SetVolume(this.volumeTrackBar.Value);
-        this.volumePic.Image = global::player233.Properties.Resources.MuteImage();
+        this.volumePic.Image = global::player233.Properties.Resources.MuteImage;
         this.mute = true;
       }
       else
       {
         this.volumeTrackBar.Value = this.SavedVolume;
         this.player.SetVolume(this.volumeTrackBar.Value);
-        this.volumePic.Image = global::player233.Properties.Resources.VolumeImage();
+        this.volumePic.Image = global::player233.Properties.Resources.VolumeImage;
         this.mute = false;
       }
     }
@@ -401,9 +401,9 @@ namespace Vlc
       this.timer1.Stop();
       this.is_playinig = false;
       this.media_is_open = false;
-      this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset17();
-      this.PlayButton.MouseBack = global::player233.Properties.Resources.ImageAsset18();
-      this.PlayButton.DownBack = global::player233.Properties.Resources.ImageAsset17();
+      this.PlayButton.NormlBack = global::player233.Properties.Resources.PlayImage;
+      this.PlayButton.MouseBack = global::player233.Properties.Resources.PlayHoverImage;
+      this.PlayButton.DownBack = global::player233.Properties.Resources.PlayImage;
       this.DurationLabel.Text = "00:00:00/00:00:00";
       this.ProtrackBar.Value = 0;
     }
@@ -424,9 +424,9 @@ namespace Vlc
     {
       if (this.HideButton.Tag.ToString() == "0")
       {
-        this.HideButton.NormlBack = global::player233.Properties.Resources.ImageAsset19();
-        this.HideButton.MouseBack = global::player233.Properties.Resources.ImageAsset19();
-        this.HideButton.DownBack = global::player233.Properties.Resources.ImageAsset19();
+        this.HideButton.NormlBack = global::player233.Properties.Resources.ShowListImage;
+        this.HideButton.MouseBack = global::player233.Properties.Resources.ShowListImage;
+        this.HideButton.DownBack = global::player233.Properties.Resources.ShowListImage;
         this.Width = 920;
         this.PlayerPanel.Location = new Point(2, 0x23);
         this.FindPanel.Hide();
@@ -434,9 +434,9 @@ namespace Vlc
       }
       else
       {
-        this.HideButton.NormlBack = global::player233.Properties.Resources.ImageAsset07();
-        this.HideButton.MouseBack = global::player233.Properties.Resources.ImageAsset07();
-        this.HideButton.DownBack = global::player233.Properties.Resources.ImageAsset07();
+        this.HideButton.NormlBack = global::player233.Properties.Resources.HideListImage;
+        this.HideButton.MouseBack = global::player233.Properties.Resources.HideListImage;
+        this.HideButton.DownBack = global::player233.Properties.Resources.HideListImage;
         this.Width = 0x532;
         this.PlayerPanel.Location = new Point(410, 0x23);
         this.FindPanel.Show();
@@ -467,9 +467,9 @@ namespace Vlc
         WaitCallback callBack = null;
         this.ProtrackBar.Value = 0;
         this.DurationLabel.Text = "00:00:00/00:00:00";
-        this.PlayButton.NormlBack = global::player233.Properties.Resources.ImageAsset14();
-        this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage();
-        this.PlayButton.DownBack = global::player233.Properties.Resources.ImageAsset14();
+        this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
+        this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage;
+        this.PlayButton.DownBack = global::player233.Properties.Resources.PauseImage;
         string title = this.dgv1.CurrentRow.Cells[0].Value.ToString();
         string classid = this.dgv1.CurrentRow.Cells[1].Value.ToString();
         string playurl = this.dgv1.CurrentRow.Cells[2].Value.ToString();
@@ -497,11 +497,11 @@ namespace Vlc
       this.player.SetVolume(this.volumeTrackBar.Value);
       if (this.volumeTrackBar.Value == 0)
       {
-        this.volumePic.Image = global::player233.Properties.Resources.MuteImage();
+        this.volumePic.Image = global::player233.Properties.Resources.MuteImage;
       }
       else
       {
-        this.volumePic.Image = global::player233.Properties.Resources.VolumeImage();
+        this.volumePic.Image = global::player233.Properties.Resources.VolumeImage;
       }
     }
 
