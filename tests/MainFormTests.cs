@@ -164,8 +164,8 @@ namespace player233.Tests
       {
         PlaySample(form);
         ClickAt(form.ProtrackBar, form.ProtrackBar.Width);
-        Pump(() => !form.is_playinig, 5000);
-        Assert.False(form.is_playinig);
+        Pump(() => !form.is_playing, 5000);
+        Assert.False(form.is_playing);
         Assert.Equal("", form.PlayinfoLabel.Text);
         Assert.Equal("00:00:00/00:00:00", form.DurationLabel.Text);
       });
@@ -179,14 +179,14 @@ namespace player233.Tests
         PlaySample(form);
         Color pause = ((Bitmap)form.PlayButton.NormlBack).GetPixel(0, 0);
         form.PlayButton.PerformClick();
-        Assert.False(form.is_playinig);
+        Assert.False(form.is_playing);
         Assert.NotEqual(pause, ((Bitmap)form.PlayButton.NormlBack).GetPixel(0, 0));
         Pump(() => false, 300);
         double paused = Time(form);
         Pump(() => false, 1000);
         Assert.Equal(paused, Time(form));
         form.PlayButton.PerformClick();
-        Assert.True(form.is_playinig);
+        Assert.True(form.is_playing);
         Assert.Equal(pause, ((Bitmap)form.PlayButton.NormlBack).GetPixel(0, 0));
         Pump(() => Time(form) > paused + 0.5, 3000);
         Assert.True(Time(form) > paused + 0.5);

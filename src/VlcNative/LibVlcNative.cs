@@ -33,7 +33,7 @@ namespace VlcNative
         public static extern IntPtr LibvlcMediaPlayerNew(IntPtr p_libvlc_instance);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_media", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern void LibvlcMediaPlayerSetMedia(IntPtr p_mi, IntPtr p);
+        public static extern void LibvlcMediaPlayerSetMedia(IntPtr p_mi, IntPtr p_md);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_hwnd", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
         public static extern void LibvlcMediaPlayerSetHwnd(IntPtr p_mi, int drawable);
@@ -48,7 +48,7 @@ namespace VlcNative
         public static extern void LibvlcMediaPlayerPlay(IntPtr p_mi);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_pause", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern void LibvlcMediaPlayerPause(IntPtr p_md);
+        public static extern void LibvlcMediaPlayerPause(IntPtr p_mi);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_stop", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
         public static extern void LibvlcMediaPlayerStop(IntPtr p_mi);
@@ -63,13 +63,13 @@ namespace VlcNative
         public static extern long LibvlcMediaGetDuration(IntPtr p_md);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_get_time", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern long LibvlcMediaPlayerGetTime(IntPtr p_md);
+        public static extern long LibvlcMediaPlayerGetTime(IntPtr p_mi);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_set_time", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern void LibvlcMediaPlayerSetTime(IntPtr p_md, long i_time);
+        public static extern void LibvlcMediaPlayerSetTime(IntPtr p_mi, long i_time);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_media_player_release", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern void LibvlcMediaPlayerRelease(IntPtr p_md);
+        public static extern void LibvlcMediaPlayerRelease(IntPtr p_mi);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_audio_get_volume", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
         public static extern int LibvlcAudioGetVolume(IntPtr p_mi);
@@ -78,7 +78,7 @@ namespace VlcNative
         public static extern void LibvlcAudioSetVolume(IntPtr p_mi, int i_volume);
         [System.Security.SuppressUnmanagedCodeSecurity]
         [DllImport("libvlc", EntryPoint = "libvlc_set_fullscreen", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern void LibvlcSetFullscreen(IntPtr p_mi, int id);
+        public static extern void LibvlcSetFullscreen(IntPtr p_mi, int b_fullscreen);
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public static IntPtr CreateInstance(string[] args)
@@ -126,21 +126,21 @@ namespace VlcNative
         public static IntPtr NewMediaFromPath(IntPtr instance, string path)
         {
             IntPtr result;
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr buffer = IntPtr.Zero;
             try
             {
-                byte[] array = Encoding.UTF8.GetBytes(path);
-                intPtr = Marshal.AllocHGlobal(array.Length + 1);
-                Marshal.Copy(array, 0, intPtr, array.Length);
-                Marshal.WriteByte(intPtr, array.Length, 0);
-                result = LibVlcNative.LibvlcMediaNewPath(instance, intPtr);
+                byte[] bytes = Encoding.UTF8.GetBytes(path);
+                buffer = Marshal.AllocHGlobal(bytes.Length + 1);
+                Marshal.Copy(bytes, 0, buffer, bytes.Length);
+                Marshal.WriteByte(buffer, bytes.Length, 0);
+                result = LibVlcNative.LibvlcMediaNewPath(instance, buffer);
             }
             finally
             {
-                bool flag = intPtr != IntPtr.Zero;
+                bool flag = buffer != IntPtr.Zero;
                 if (flag)
                 {
-                    Marshal.FreeHGlobal(intPtr);
+                    Marshal.FreeHGlobal(buffer);
                 }
             }
             return result;
@@ -149,21 +149,21 @@ namespace VlcNative
         public static IntPtr NewMediaFromLocation(IntPtr instance, string location)
         {
             IntPtr result;
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr buffer = IntPtr.Zero;
             try
             {
-                byte[] array = Encoding.UTF8.GetBytes(location);
-                intPtr = Marshal.AllocHGlobal(array.Length + 1);
-                Marshal.Copy(array, 0, intPtr, array.Length);
-                Marshal.WriteByte(intPtr, array.Length, 0);
-                result = LibVlcNative.LibvlcMediaNewLocation(instance, intPtr);
+                byte[] bytes = Encoding.UTF8.GetBytes(location);
+                buffer = Marshal.AllocHGlobal(bytes.Length + 1);
+                Marshal.Copy(bytes, 0, buffer, bytes.Length);
+                Marshal.WriteByte(buffer, bytes.Length, 0);
+                result = LibVlcNative.LibvlcMediaNewLocation(instance, buffer);
             }
             finally
             {
-                bool flag = intPtr != IntPtr.Zero;
+                bool flag = buffer != IntPtr.Zero;
                 if (flag)
                 {
-                    Marshal.FreeHGlobal(intPtr);
+                    Marshal.FreeHGlobal(buffer);
                 }
             }
             return result;

@@ -137,7 +137,7 @@ namespace Vlc
             this.WatermarkBox.BackgroundImageLayout = ImageLayout.Center;
             this.WatermarkBox.Image = (Image) Resources.WatermarkImage;
             this.WatermarkBox.Location = new Point(819, 607);
-            this.WatermarkBox.Name = "nTauYfGvMx";
+            this.WatermarkBox.Name = "WatermarkBox";
             this.WatermarkBox.Size = new Size(88, 31);
             this.WatermarkBox.TabIndex = 44;
             this.WatermarkBox.TabStop = false;
@@ -285,7 +285,7 @@ namespace Vlc
             this.RatetrackBar.TabIndex = 143;
             this.RatetrackBar.TickStyle = TickStyle.None;
             this.RatetrackBar.Value = 10;
-            this.RatetrackBar.Scroll += new EventHandler(this.trackBar1_Scroll);
+            this.RatetrackBar.Scroll += new EventHandler(this.RatetrackBar_Scroll);
             this.SpeedLabel.ArtTextStyle = CCWin.SkinControl.ArtTextStyle.None;
             this.SpeedLabel.AutoSize = true;
             this.SpeedLabel.BackColor = Color.Transparent;
@@ -432,7 +432,7 @@ namespace Vlc
             this.SearchButton.TabIndex = 46;
             this.SearchButton.Text = "搜索";
             this.SearchButton.UseVisualStyleBackColor = false;
-            this.SearchButton.Click += new EventHandler(this.button2_Click);
+            this.SearchButton.Click += new EventHandler(this.SearchButton_Click);
             this.FindPanel.Controls.Add((Control) this.ClearLinkLabel);
             this.FindPanel.Controls.Add((Control) this.SearchButton);
             this.FindPanel.Controls.Add((Control) this.UrlTextBox);
@@ -522,17 +522,17 @@ namespace Vlc
             gridViewCellStyle5.Alignment = DataGridViewContentAlignment.MiddleLeft;
             this.TitleColumn.DefaultCellStyle = gridViewCellStyle5;
             this.TitleColumn.HeaderText = "课程名称";
-            this.TitleColumn.Name = "teadchername";
+            this.TitleColumn.Name = "TitleColumn";
             this.TitleColumn.ReadOnly = true;
             this.TitleColumn.Resizable = DataGridViewTriState.False;
             this.TitleColumn.Width = 350;
             this.LessonIdColumn.HeaderText = "课程Id";
-            this.LessonIdColumn.Name = "playbackUrl";
+            this.LessonIdColumn.Name = "LessonIdColumn";
             this.LessonIdColumn.ReadOnly = true;
             this.LessonIdColumn.Visible = false;
             this.LessonIdColumn.Width = 55;
             this.PlayUrlColumn.HeaderText = "回放地址";
-            this.PlayUrlColumn.Name = "LessonurlColumn";
+            this.PlayUrlColumn.Name = "PlayUrlColumn";
             this.PlayUrlColumn.ReadOnly = true;
             this.PlayUrlColumn.Visible = false;
             this.PlayUrlColumn.Width = 300;

@@ -20,7 +20,7 @@ namespace Vlc
   public partial class MainForm : CCWin.CCSkinMain
   {
     private MediaPlayer player;
-    public bool is_playinig;
+    public bool is_playing;
     public bool media_is_open;
     public string pluginPath;
     public ToolTip tip;
@@ -69,9 +69,9 @@ namespace Vlc
            dataString = dataString.Replace(")", "");
            if (dataString != "")
            {
-            JObject rss1 = (JObject)JsonConvert.DeserializeObject(dataString);
+            JObject json = (JObject)JsonConvert.DeserializeObject(dataString);
 
-             JArray data= (JArray)rss1["data"];
+             JArray data= (JArray)json["data"];
               foreach (JObject myobj in data)
               {
                  string sourceurl =  myobj.Value<string>("sourceurl");
@@ -104,20 +104,20 @@ namespace Vlc
         System.UriBuilder myUri = new UriBuilder(url);
 
             //创建HttpWebRequest对象
-            HttpWebRequest requset = (HttpWebRequest)WebRequest.Create(myUri.Uri);
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(myUri.Uri);
             //发送请求并获取相应回应数据
-            HttpWebResponse response = (HttpWebResponse)requset.GetResponse();
+            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             Stream responseStream = response.GetResponseStream();
 
             //流格式转换
             StreamReader streamReaderForUTF8 = new StreamReader(responseStream);
-            string resultStr1 = streamReaderForUTF8.ReadToEnd();
+            string html = streamReaderForUTF8.ReadToEnd();
 
-            requset.Abort();
+            request.Abort();
             response.Close();
             streamReaderForUTF8.Close();
             responseStream.Close();
-            return resultStr1;
+            return html;
            
       }
       catch (Exception e)
@@ -150,7 +150,7 @@ namespace Vlc
       IntPtr ptr2 = this.panel2.Handle;
       this.player.SetWindowHandle((int) ptr2);
       this.DurationLabel.Text = "00:00:00/00:00:00";
-      this.is_playinig = false;
+      this.is_playing = false;
       this.media_is_open = false;
       this.volumeTrackBar.Value = 50;
       this.player.SetVolume(this.volumeTrackBar.Value);
@@ -199,12 +199,12 @@ namespace Vlc
         {
           method = delegate {
             this.timer1.Stop();
-            this.is_playinig = false;
+            this.is_playing = false;
             this.media_is_open = false;
             bool flag = this.player.OpenMedia(url);
             if (flag)
             {
-              this.is_playinig = true;
+              this.is_playing = true;
               this.media_is_open = true;
               this.timer1.Start();
             }
@@ -234,11 +234,11 @@ namespace Vlc
 
     private void PlayButton_Click(object sender, EventArgs e)
     {
-      if (this.is_playinig)
+      if (this.is_playing)
       {
         this.player.Pause();
         this.timer1.Stop();
-        this.is_playinig = false;
+        this.is_playing = false;
         this.PlayButton.NormlBack = global::player233.Properties.Resources.PlayImage;
         this.PlayButton.MouseBack = global::player233.Properties.Resources.PlayHoverImage;
         this.PlayButton.DownBack = global::player233.Properties.Resources.PlayImage;
@@ -249,7 +249,7 @@ namespace Vlc
         this.player.Play();
         this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
         this.timer1.Start();
-        this.is_playinig = true;
+        this.is_playing = true;
         this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
         this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage;
         this.PlayButton.DownBack = global::player233.Properties.Resources.PauseImage;
@@ -260,10 +260,10 @@ namespace Vlc
     private void backfive_Click(object sender, EventArgs e)
     {
       this.player.Pause();
-      int num = ((int)this.player.GetTime()) - 5;
-      if (num > 0)
+      int seconds = ((int)this.player.GetTime()) - 5;
+      if (seconds > 0)
       {
-        this.player.SetTime((double)num);
+        this.player.SetTime((double)seconds);
       }
       else
       {
@@ -271,7 +271,7 @@ namespace Vlc
       }
       this.player.Play();
       this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
-      this.is_playinig = true;
+      this.is_playing = true;
       this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
       this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage;
       this.PlayButton.DownBack = global::player233.Properties.Resources.PauseImage;
@@ -280,10 +280,10 @@ namespace Vlc
     private void gofive_Click(object sender, EventArgs e)
     {
       this.player.Pause();
-      int num = ((int)this.player.GetTime()) + 5;
-      if (num > 0)
+      int seconds = ((int)this.player.GetTime()) + 5;
+      if (seconds > 0)
       {
-        this.player.SetTime((double)num);
+        this.player.SetTime((double)seconds);
       }
       else
       {
@@ -291,7 +291,7 @@ namespace Vlc
       }
       this.player.Play();
       this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
-      this.is_playinig = true;
+      this.is_playing = true;
       this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
       this.PlayButton.MouseBack = global::player233.Properties.Resources.PauseHoverImage;
       this.PlayButton.DownBack = global::player233.Properties.Resources.PauseImage;
@@ -334,18 +334,18 @@ namespace Vlc
 
     private string FormatTime(int n)
     {
-      int num = n / 0xe10;
+      int hours = n / 0xe10;
       n = n % 0xe10;
-      int num2 = n / 60;
-      int num3 = n % 60;
-      return string.Format("{0:d2}:{1:d2}:{2:d2}", num, num2, num3);
+      int minutes = n / 60;
+      int seconds = n % 60;
+      return string.Format("{0:d2}:{1:d2}:{2:d2}", hours, minutes, seconds);
     }
 
     private void timer1_Tick(object sender, EventArgs e)
     {
       try
       {
-        if (this.is_playinig)
+        if (this.is_playing)
         {
           this.ProtrackBar.Maximum = ((int)this.player.GetDuration()) * 10;
           if (this.ProtrackBar.Value >= this.ProtrackBar.Maximum)
@@ -355,7 +355,7 @@ namespace Vlc
             this.timer1.Stop();
             this.PlayinfoLabel.Text = "";
             this.DurationLabel.Text = "00:00:00/00:00:00";
-            this.is_playinig = false;
+            this.is_playing = false;
             this.WatermarkBox.Hide();
           }
           else
@@ -399,7 +399,7 @@ namespace Vlc
       this.Width = 410;
       this.player.Stop();
       this.timer1.Stop();
-      this.is_playinig = false;
+      this.is_playing = false;
       this.media_is_open = false;
       this.PlayButton.NormlBack = global::player233.Properties.Resources.PlayImage;
       this.PlayButton.MouseBack = global::player233.Properties.Resources.PlayHoverImage;
@@ -507,7 +507,7 @@ namespace Vlc
 
     private void ProtrackBar_Scroll(object sender, ScrollEventArgs e)
     {
-      if (this.is_playinig)
+      if (this.is_playing)
       {
         this.player.SetTime((double)(this.ProtrackBar.Value / 10));
         this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
@@ -567,7 +567,7 @@ namespace Vlc
       return "false";
     }
 
-    private void button2_Click(object sender, EventArgs e)
+    private void SearchButton_Click(object sender, EventArgs e)
     {
       Task getclassid;
       if (this.UrlTextBox.Text == string.Empty || !this.UrlTextBox.Text.Contains("raltaTor")){
@@ -624,13 +624,13 @@ namespace Vlc
               try {
                   if(e != "") {
 
-                    string ecd = DES_Decrypt(e, "2MFOPTX3", "mirevio");
+                    string decrypted = DES_Decrypt(e, "2MFOPTX3", "mirevio");
 
-                    string teadchername = ecd.Substring(0, ecd.IndexOf("|||"));
-                    string playurl = ecd.Substring(ecd.LastIndexOf("|||") + 3);
-                    string title = ecd.Substring(ecd.IndexOf("|||") + 3);
+                    string teachername = decrypted.Substring(0, decrypted.IndexOf("|||"));
+                    string playurl = decrypted.Substring(decrypted.LastIndexOf("|||") + 3);
+                    string title = decrypted.Substring(decrypted.IndexOf("|||") + 3);
                     title = title.Substring(0, title.IndexOf("|||"));
-                    string lessonid = ecd.Substring(ecd.IndexOf("|||") + 3);
+                    string lessonid = decrypted.Substring(decrypted.IndexOf("|||") + 3);
                     lessonid = lessonid.Substring(lessonid.IndexOf("|||") + 3);
                     lessonid = lessonid.Substring(0, lessonid.IndexOf("|||"));
 
@@ -639,7 +639,7 @@ namespace Vlc
                     this.dgv1.Invoke(new EventHandler(delegate
                     {
                         this.RowIndex = this.dgv1.Rows.Add();
-                        this.dgv1.Rows[this.RowIndex].Cells[0].Value = teadchername+"-"+title;
+                        this.dgv1.Rows[this.RowIndex].Cells[0].Value = teachername+"-"+title;
                         this.dgv1.Rows[this.RowIndex].Cells[1].Value = lessonid;
                         this.dgv1.Rows[this.RowIndex].Cells[2].Value = playurl;
                         this.dgv1.Rows[this.RowIndex].Cells[3].Value = "1";
@@ -693,10 +693,10 @@ namespace Vlc
       MessageBox.Show(this, "ic查询服务器异常！请重试或检查课程是否有效", "温馨提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
     }
 
-    private void trackBar1_Scroll(object sender, EventArgs e)
+    private void RatetrackBar_Scroll(object sender, EventArgs e)
     {
       this.player.Pause();
-      float num = ((float)this.RatetrackBar.Value) / 10f;
+      float rate = ((float)this.RatetrackBar.Value) / 10f;
       if (this.RatetrackBar.Value == 10)
       {
         this.WatermarkBox.Show();
@@ -705,10 +705,10 @@ namespace Vlc
       else
       {
         this.WatermarkBox.Hide();
-        this.RateLabel.Text = "暂停时间:"+num.ToString();
+        this.RateLabel.Text = "暂停时间:"+rate.ToString();
       }
-      this.player.SetRate(num);
-      this.timer1.Interval = ((int)num) * 0x3e8;
+      this.player.SetRate(rate);
+      this.timer1.Interval = ((int)rate) * 0x3e8;
       this.player.Play();
     }
 
