@@ -385,7 +385,7 @@ namespace Vlc
     private void SkinPictureBox1_MouseDown(object sender, MouseEventArgs e)
     {
       ReleaseCapture();
-      SendMessage(base.Handle, 274, 0xf012, 0);
+      SendMessage(base.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
     }
 
     private void StopButton_Click(object sender, EventArgs e)
@@ -517,13 +517,13 @@ namespace Vlc
     private void LogoBox_MouseDown(object sender, MouseEventArgs e)
     {
       ReleaseCapture();
-      SendMessage(base.Handle, 274, 0xf012, 0);
+      SendMessage(base.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
     }
 
     private void PlayerPanel_MouseDown(object sender, MouseEventArgs e)
     {
       ReleaseCapture();
-      SendMessage(base.Handle, 274, 0xf012, 0);
+      SendMessage(base.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
     }
 
     public string DES_Decrypt(string encryptedString, string key, string iv)//DES解密工具类
