@@ -54,9 +54,8 @@ namespace Vlc
 
     private bool IsConnected()
     {
-      int flags = 0;
-      bool connected = InternetGetConnectedState(out flags, 0);
-      return connected;
+      int flags;
+      return InternetGetConnectedState(out flags, 0);
     }
 
     public string GetBokecc(string uid, string vid)
@@ -147,8 +146,7 @@ namespace Vlc
       this.Width = 410;
       
       this.player = new MediaPlayer(this.pluginPath);
-      IntPtr ptr2 = this.panel2.Handle;
-      this.player.SetWindowHandle((int) ptr2);
+      this.player.SetWindowHandle((int)this.panel2.Handle);
       this.DurationLabel.Text = "00:00:00/00:00:00";
       this.is_playing = false;
       this.media_is_open = false;
@@ -192,29 +190,23 @@ namespace Vlc
 
     private void StartMedia(string url)
     {
-      MethodInvoker method = null;
       try
       {
-        if (method == null)
-        {
-          method = delegate {
-            this.timer1.Stop();
-            this.is_playing = false;
-            this.media_is_open = false;
-            bool flag = this.player.OpenMedia(url);
-            if (flag)
-            {
-              this.is_playing = true;
-              this.media_is_open = true;
-              this.timer1.Start();
-            }
-            else
-            {
-              MessageBox.Show(this, "亲!还没有该课程", "温馨提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            }
-          };
-        }
-        Invoke(method);
+        Invoke(new MethodInvoker(delegate {
+          this.timer1.Stop();
+          this.is_playing = false;
+          this.media_is_open = false;
+          if (this.player.OpenMedia(url))
+          {
+            this.is_playing = true;
+            this.media_is_open = true;
+            this.timer1.Start();
+          }
+          else
+          {
+            MessageBox.Show(this, "亲!还没有该课程", "温馨提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+          }
+        }));
       }
       catch (Exception exception)
       {
@@ -245,7 +237,7 @@ namespace Vlc
       }
       else
       {
-        this.player.SetTime((double)(this.ProtrackBar.Value / 10));
+        this.player.SetTime(this.ProtrackBar.Value / 10);
         this.player.Play();
         this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
         this.timer1.Start();
@@ -263,7 +255,7 @@ namespace Vlc
       int seconds = ((int)this.player.GetTime()) - 5;
       if (seconds > 0)
       {
-        this.player.SetTime((double)seconds);
+        this.player.SetTime(seconds);
       }
       else
       {
@@ -283,7 +275,7 @@ namespace Vlc
       int seconds = ((int)this.player.GetTime()) + 5;
       if (seconds > 0)
       {
-        this.player.SetTime((double)seconds);
+        this.player.SetTime(seconds);
       }
       else
       {
@@ -464,7 +456,6 @@ namespace Vlc
     {
       if (e.ColumnIndex == 0)
       {
-        WaitCallback callBack = null;
         this.ProtrackBar.Value = 0;
         this.DurationLabel.Text = "00:00:00/00:00:00";
         this.PlayButton.NormlBack = global::player233.Properties.Resources.PauseImage;
@@ -475,13 +466,9 @@ namespace Vlc
         string playurl = this.dgv1.CurrentRow.Cells[2].Value.ToString();
         if ((playurl != "") || !playurl.Contains(".flv"))
         {
-          if (callBack == null)
-          {
-            callBack = delegate (object s) {
-                this.Play(title, playurl);
-            };
-          }
-          ThreadPool.QueueUserWorkItem(callBack);
+          ThreadPool.QueueUserWorkItem(delegate {
+              this.Play(title, playurl);
+          });
         }
         else
         {
@@ -509,7 +496,7 @@ namespace Vlc
     {
       if (this.is_playing)
       {
-        this.player.SetTime((double)(this.ProtrackBar.Value / 10));
+        this.player.SetTime(this.ProtrackBar.Value / 10);
         this.ProtrackBar.Value = ((int)this.player.GetTime()) * 10;
       }
     }
@@ -569,7 +556,6 @@ namespace Vlc
 
     private void SearchButton_Click(object sender, EventArgs e)
     {
-      Task getclassid;
       if (this.UrlTextBox.Text == string.Empty || !this.UrlTextBox.Text.Contains("raltaTor")){
         MessageBox.Show(this, "请粘贴正确的直播链接", "温馨提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
       } else {
@@ -584,10 +570,9 @@ namespace Vlc
       }
       classid = SHA1(classid, Encoding.UTF8);
       classid = classid.Substring(10, 20);
-      getclassid = new Task(()=>{
+      new Task(()=>{
         this.getclasslist(classid);  
-      });
-      getclassid.Start();
+      }).Start();
       }
       
 
@@ -696,7 +681,7 @@ namespace Vlc
     private void RatetrackBar_Scroll(object sender, EventArgs e)
     {
       this.player.Pause();
-      float rate = ((float)this.RatetrackBar.Value) / 10f;
+      float rate = this.RatetrackBar.Value / 10f;
       if (this.RatetrackBar.Value == 10)
       {
         this.WatermarkBox.Show();
