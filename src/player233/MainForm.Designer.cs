@@ -52,7 +52,7 @@ namespace Vlc
 
         private void InitializeComponent()
         {
-            this.components = (IContainer) new Container();
+            this.components = new Container();
             ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof (MainForm));
             DataGridViewCellStyle gridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle gridViewCellStyle2 = new DataGridViewCellStyle();
@@ -104,7 +104,7 @@ namespace Vlc
             ((ISupportInitialize) this.dgv1).BeginInit();
             this.SuspendLayout();
             this.LogoBox.BackColor = Color.Transparent;
-            this.LogoBox.Image = (Image) Resources.logo;
+            this.LogoBox.Image = Resources.logo;
             this.LogoBox.Location = new Point(5, 4);
             this.LogoBox.Name = "VCRlogo";
             this.LogoBox.Size = new Size(226, 32);
@@ -115,8 +115,8 @@ namespace Vlc
             this.panel2.BackColor = Color.FromArgb(byte.MaxValue, 215, 82);
             this.panel2.BackgroundImage = (Image) componentResourceManager.GetObject("panel2.BackgroundImage");
             this.panel2.BackgroundImageLayout = ImageLayout.Center;
-            this.panel2.Controls.Add((Control) this.PlayinfoLabel);
-            this.panel2.Controls.Add((Control) this.WatermarkBox);
+            this.panel2.Controls.Add(this.PlayinfoLabel);
+            this.panel2.Controls.Add(this.WatermarkBox);
             this.panel2.Location = new Point(3, 4);
             this.panel2.Name = "panel1";
             this.panel2.Size = new Size(912, 644);
@@ -135,7 +135,7 @@ namespace Vlc
             this.PlayinfoLabel.Text = "   请先选择课程播放！";
             this.WatermarkBox.BackColor = Color.White;
             this.WatermarkBox.BackgroundImageLayout = ImageLayout.Center;
-            this.WatermarkBox.Image = (Image) Resources.WatermarkImage;
+            this.WatermarkBox.Image = Resources.WatermarkImage;
             this.WatermarkBox.Location = new Point(819, 607);
             this.WatermarkBox.Name = "WatermarkBox";
             this.WatermarkBox.Size = new Size(88, 31);
@@ -145,12 +145,12 @@ namespace Vlc
             this.backfive.BaseColor = Color.White;
             this.backfive.ControlState = CCWin.SkinClass.ControlState.Normal;
             this.backfive.Cursor = Cursors.Hand;
-            this.backfive.DownBack = (Image) Resources.backfive;
+            this.backfive.DownBack = Resources.backfive;
             this.backfive.DrawType = CCWin.SkinControl.DrawStyle.Img;
             this.backfive.Location = new Point(238, 670);
-            this.backfive.MouseBack = (Image) Resources.backfive;
+            this.backfive.MouseBack = Resources.backfive;
             this.backfive.Name = "backfive";
-            this.backfive.NormlBack = (Image) Resources.backfive;
+            this.backfive.NormlBack = Resources.backfive;
             this.backfive.Size = new Size(34, 34);
             this.backfive.TabIndex = 29;
             this.backfive.UseVisualStyleBackColor = false;
@@ -159,12 +159,12 @@ namespace Vlc
             this.gofive.BaseColor = Color.White;
             this.gofive.ControlState = CCWin.SkinClass.ControlState.Normal;
             this.gofive.Cursor = Cursors.Hand;
-            this.gofive.DownBack = (Image) Resources.gofive;
+            this.gofive.DownBack = Resources.gofive;
             this.gofive.DrawType = CCWin.SkinControl.DrawStyle.Img;
             this.gofive.Location = new Point(354, 670);
-            this.gofive.MouseBack = (Image) Resources.gofive;
+            this.gofive.MouseBack = Resources.gofive;
             this.gofive.Name = "gofive";
-            this.gofive.NormlBack = (Image) Resources.gofive;
+            this.gofive.NormlBack = Resources.gofive;
             this.gofive.Size = new Size(34, 34);
             this.gofive.TabIndex = 28;
             this.gofive.UseVisualStyleBackColor = false;
@@ -173,12 +173,12 @@ namespace Vlc
             this.PlayButton.BaseColor = Color.White;
             this.PlayButton.ControlState = CCWin.SkinClass.ControlState.Normal;
             this.PlayButton.Cursor = Cursors.Hand;
-            this.PlayButton.DownBack = (Image) Resources.PlayImage;
+            this.PlayButton.DownBack = Resources.PlayImage;
             this.PlayButton.DrawType = CCWin.SkinControl.DrawStyle.Img;
             this.PlayButton.Location = new Point(289, 659);
-            this.PlayButton.MouseBack = (Image) Resources.PlayHoverImage;
+            this.PlayButton.MouseBack = Resources.PlayHoverImage;
             this.PlayButton.Name = "PlayButton";
-            this.PlayButton.NormlBack = (Image) Resources.PlayImage;
+            this.PlayButton.NormlBack = Resources.PlayImage;
             this.PlayButton.Size = new Size(51, 51);
             this.PlayButton.TabIndex = 23;
             this.PlayButton.UseVisualStyleBackColor = false;
@@ -187,12 +187,12 @@ namespace Vlc
             this.DownButton.BaseColor = Color.White;
             this.DownButton.ControlState = CCWin.SkinClass.ControlState.Normal;
             this.DownButton.Cursor = Cursors.Hand;
-            this.DownButton.DownBack = (Image) Resources.DownloadImage;
+            this.DownButton.DownBack = Resources.DownloadImage;
             this.DownButton.DrawType = CCWin.SkinControl.DrawStyle.Img;
             this.DownButton.Location = new Point(508, 670);
-            this.DownButton.MouseBack = (Image) Resources.DownloadImage;
+            this.DownButton.MouseBack = Resources.DownloadImage;
             this.DownButton.Name = "DownButton";
-            this.DownButton.NormlBack = (Image) Resources.DownloadImage;
+            this.DownButton.NormlBack = Resources.DownloadImage;
             this.DownButton.Size = new Size(34, 34);
             this.DownButton.TabIndex = 24;
             this.DownButton.UseVisualStyleBackColor = false;
@@ -217,12 +217,12 @@ namespace Vlc
             this.StopButton.BaseColor = Color.White;
             this.StopButton.ControlState = CCWin.SkinClass.ControlState.Normal;
             this.StopButton.Cursor = Cursors.Hand;
-            this.StopButton.DownBack = (Image) Resources.StopImage;
+            this.StopButton.DownBack = Resources.StopImage;
             this.StopButton.DrawType = CCWin.SkinControl.DrawStyle.Img;
             this.StopButton.Location = new Point(408, 671);
-            this.StopButton.MouseBack = (Image) Resources.StopImage;
+            this.StopButton.MouseBack = Resources.StopImage;
             this.StopButton.Name = "StopButton";
-            this.StopButton.NormlBack = (Image) Resources.StopImage;
+            this.StopButton.NormlBack = Resources.StopImage;
             this.StopButton.Size = new Size(31, 31);
             this.StopButton.TabIndex = 30;
             this.StopButton.UseVisualStyleBackColor = false;
@@ -231,32 +231,32 @@ namespace Vlc
             this.HideButton.BaseColor = Color.White;
             this.HideButton.ControlState = CCWin.SkinClass.ControlState.Normal;
             this.HideButton.Cursor = Cursors.Hand;
-            this.HideButton.DownBack = (Image) Resources.HideListImage;
+            this.HideButton.DownBack = Resources.HideListImage;
             this.HideButton.DrawType = CCWin.SkinControl.DrawStyle.Img;
             this.HideButton.Location = new Point(457, 668);
-            this.HideButton.MouseBack = (Image) Resources.HideListImage;
+            this.HideButton.MouseBack = Resources.HideListImage;
             this.HideButton.Name = "HideButton";
-            this.HideButton.NormlBack = (Image) Resources.HideListImage;
+            this.HideButton.NormlBack = Resources.HideListImage;
             this.HideButton.Size = new Size(38, 38);
             this.HideButton.TabIndex = 32;
-            this.HideButton.Tag = (object) "0";
+            this.HideButton.Tag = "0";
             this.HideButton.UseVisualStyleBackColor = false;
             this.HideButton.Click += new EventHandler(this.HideButton_Click);
-            this.PlayerPanel.Controls.Add((Control) this.RateLabel);
-            this.PlayerPanel.Controls.Add((Control) this.RatetrackBar);
-            this.PlayerPanel.Controls.Add((Control) this.SpeedLabel);
-            this.PlayerPanel.Controls.Add((Control) this.VocLabel);
-            this.PlayerPanel.Controls.Add((Control) this.volumeTrackBar);
-            this.PlayerPanel.Controls.Add((Control) this.ProtrackBar);
-            this.PlayerPanel.Controls.Add((Control) this.volumePic);
-            this.PlayerPanel.Controls.Add((Control) this.HideButton);
-            this.PlayerPanel.Controls.Add((Control) this.StopButton);
-            this.PlayerPanel.Controls.Add((Control) this.backfive);
-            this.PlayerPanel.Controls.Add((Control) this.gofive);
-            this.PlayerPanel.Controls.Add((Control) this.PlayButton);
-            this.PlayerPanel.Controls.Add((Control) this.DownButton);
-            this.PlayerPanel.Controls.Add((Control) this.DurationLabel);
-            this.PlayerPanel.Controls.Add((Control) this.panel2);
+            this.PlayerPanel.Controls.Add(this.RateLabel);
+            this.PlayerPanel.Controls.Add(this.RatetrackBar);
+            this.PlayerPanel.Controls.Add(this.SpeedLabel);
+            this.PlayerPanel.Controls.Add(this.VocLabel);
+            this.PlayerPanel.Controls.Add(this.volumeTrackBar);
+            this.PlayerPanel.Controls.Add(this.ProtrackBar);
+            this.PlayerPanel.Controls.Add(this.volumePic);
+            this.PlayerPanel.Controls.Add(this.HideButton);
+            this.PlayerPanel.Controls.Add(this.StopButton);
+            this.PlayerPanel.Controls.Add(this.backfive);
+            this.PlayerPanel.Controls.Add(this.gofive);
+            this.PlayerPanel.Controls.Add(this.PlayButton);
+            this.PlayerPanel.Controls.Add(this.DownButton);
+            this.PlayerPanel.Controls.Add(this.DurationLabel);
+            this.PlayerPanel.Controls.Add(this.panel2);
             this.PlayerPanel.Location = new Point(409, 34);
             this.PlayerPanel.Name = "Util";
             this.PlayerPanel.Size = new Size(919, 713);
@@ -358,7 +358,7 @@ namespace Vlc
             this.volumePic.BackColor = Color.Transparent;
             this.volumePic.BackgroundImageLayout = ImageLayout.Stretch;
             this.volumePic.Cursor = Cursors.Hand;
-            this.volumePic.Image = (Image) Resources.VolumeImage;
+            this.volumePic.Image = Resources.VolumeImage;
             this.volumePic.Location = new Point(775, 675);
             this.volumePic.Name = "skinPictureBox4";
             this.volumePic.Size = new Size(24, 24);
@@ -366,7 +366,7 @@ namespace Vlc
             this.volumePic.TabStop = false;
             this.volumePic.Click += new EventHandler(this.volumePic_Click);
             this.LoadingBox.BackColor = Color.White;
-            this.LoadingBox.Image = (Image) Resources.loading;
+            this.LoadingBox.Image = Resources.loading;
             this.LoadingBox.Location = new Point(148, 302);
             this.LoadingBox.Name = "LoadingBox";
             this.LoadingBox.Size = new Size(103, 105);
@@ -374,7 +374,7 @@ namespace Vlc
             this.LoadingBox.TabStop = false;
             this.LoadingBox.Visible = false;
             this.EmptyTipBox.BackColor = Color.White;
-            this.EmptyTipBox.BackgroundImage = (Image) Resources.EmptyTipImage;
+            this.EmptyTipBox.BackgroundImage = Resources.EmptyTipImage;
             this.EmptyTipBox.BackgroundImageLayout = ImageLayout.None;
             this.EmptyTipBox.Location = new Point(6, 235);
             this.EmptyTipBox.Name = "skinPictureBox2";
@@ -382,8 +382,8 @@ namespace Vlc
             this.EmptyTipBox.TabIndex = 43;
             this.EmptyTipBox.TabStop = false;
             this.UrlTextBox.BackColor = Color.Transparent;
-            this.UrlTextBox.DownBack = (Bitmap) null;
-            this.UrlTextBox.Icon = (Image) null;
+            this.UrlTextBox.DownBack = null;
+            this.UrlTextBox.Icon = null;
             this.UrlTextBox.IconIsButton = false;
             this.UrlTextBox.IconMouseState = CCWin.SkinClass.ControlState.Normal;
             this.UrlTextBox.IsPasswordChat = char.MinValue;
@@ -391,13 +391,13 @@ namespace Vlc
             this.UrlTextBox.Lines = new string[] { "" };
             this.UrlTextBox.Location = new Point(5, 6);
             this.UrlTextBox.Margin = new Padding(0);
-            this.UrlTextBox.MaxLength = (int) short.MaxValue;
+            this.UrlTextBox.MaxLength = short.MaxValue;
             this.UrlTextBox.MinimumSize = new Size(28, 28);
-            this.UrlTextBox.MouseBack = (Bitmap) null;
+            this.UrlTextBox.MouseBack = null;
             this.UrlTextBox.MouseState = CCWin.SkinClass.ControlState.Normal;
             this.UrlTextBox.Multiline = false;
             this.UrlTextBox.Name = "skinTextBox1";
-            this.UrlTextBox.NormlBack = (Bitmap) null;
+            this.UrlTextBox.NormlBack = null;
             this.UrlTextBox.Padding = new Padding(5);
             this.UrlTextBox.ReadOnly = false;
             this.UrlTextBox.ScrollBars = ScrollBars.None;
@@ -421,24 +421,24 @@ namespace Vlc
             this.SearchButton.BackColor = Color.White;
             this.SearchButton.BaseColor = Color.Red;
             this.SearchButton.ControlState = CCWin.SkinClass.ControlState.Normal;
-            this.SearchButton.DownBack = (Image) null;
+            this.SearchButton.DownBack = null;
             this.SearchButton.DrawType = CCWin.SkinControl.DrawStyle.Img;
             this.SearchButton.ForeColor = Color.FromArgb(64, 64, 64);
             this.SearchButton.Location = new Point(321, 7);
-            this.SearchButton.MouseBack = (Image) null;
+            this.SearchButton.MouseBack = null;
             this.SearchButton.Name = "SunBotton";
-            this.SearchButton.NormlBack = (Image) null;
+            this.SearchButton.NormlBack = null;
             this.SearchButton.Size = new Size(46, 26);
             this.SearchButton.TabIndex = 46;
             this.SearchButton.Text = "搜索";
             this.SearchButton.UseVisualStyleBackColor = false;
             this.SearchButton.Click += new EventHandler(this.SearchButton_Click);
-            this.FindPanel.Controls.Add((Control) this.ClearLinkLabel);
-            this.FindPanel.Controls.Add((Control) this.SearchButton);
-            this.FindPanel.Controls.Add((Control) this.UrlTextBox);
-            this.FindPanel.Controls.Add((Control) this.LoadingBox);
-            this.FindPanel.Controls.Add((Control) this.EmptyTipBox);
-            this.FindPanel.Controls.Add((Control) this.dgv1);
+            this.FindPanel.Controls.Add(this.ClearLinkLabel);
+            this.FindPanel.Controls.Add(this.SearchButton);
+            this.FindPanel.Controls.Add(this.UrlTextBox);
+            this.FindPanel.Controls.Add(this.LoadingBox);
+            this.FindPanel.Controls.Add(this.EmptyTipBox);
+            this.FindPanel.Controls.Add(this.dgv1);
             this.FindPanel.Location = new Point(1, 34);
             this.FindPanel.Name = "FindPanel";
             this.FindPanel.Size = new Size(406, 713);
@@ -463,7 +463,7 @@ namespace Vlc
             this.dgv1.AlternatingRowsDefaultCellStyle = gridViewCellStyle1;
             this.dgv1.BackgroundColor = SystemColors.Window;
             this.dgv1.BorderStyle = BorderStyle.None;
-            this.dgv1.ColumnFont = (Font) null;
+            this.dgv1.ColumnFont = null;
             this.dgv1.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
             gridViewCellStyle2.Alignment = DataGridViewContentAlignment.MiddleCenter;
             gridViewCellStyle2.BackColor = Color.FromArgb(247, 246, 239);
@@ -478,11 +478,11 @@ namespace Vlc
             this.dgv1.ColumnHeadersVisible = false;
             this.dgv1.Columns.AddRange(new DataGridViewColumn[5]
             {
-                (DataGridViewColumn) this.TitleColumn,
-                (DataGridViewColumn) this.LessonIdColumn,
-                (DataGridViewColumn) this.PlayUrlColumn,
-                (DataGridViewColumn) this.DownloadColumn,
-                (DataGridViewColumn) this.IconColumn
+                this.TitleColumn,
+                this.LessonIdColumn,
+                this.PlayUrlColumn,
+                this.DownloadColumn,
+                this.IconColumn
             });
             this.dgv1.ColumnSelectBackColor = Color.Transparent;
             this.dgv1.ColumnSelectForeColor = SystemColors.HighlightText;
@@ -515,7 +515,7 @@ namespace Vlc
             this.dgv1.Size = new Size(399, 664);
             this.dgv1.SkinGridColor = Color.WhiteSmoke;
             this.dgv1.TabIndex = 47;
-            this.dgv1.TitleBack = (Image) null;
+            this.dgv1.TitleBack = null;
             this.dgv1.TitleBackColorBegin = Color.White;
             this.dgv1.TitleBackColorEnd = Color.FromArgb(224, 224, 224);
             this.dgv1.CellDoubleClick += new DataGridViewCellEventHandler(this.dgv1_CellDoubleClick);
@@ -559,18 +559,18 @@ namespace Vlc
             this.CanResize = false;
             this.ClientSize = new Size(1330, 750);
             this.CloseBoxSize = new Size(28, 28);
-            this.CloseDownBack = (Image) Resources.CloseDownImage;
-            this.CloseMouseBack = (Image) Resources.CloseHoverImage;
-            this.CloseNormlBack = (Image) Resources.CloseNormalImage;
-            this.Controls.Add((Control) this.FindPanel);
-            this.Controls.Add((Control) this.PlayerPanel);
-            this.Controls.Add((Control) this.LogoBox);
+            this.CloseDownBack = Resources.CloseDownImage;
+            this.CloseMouseBack = Resources.CloseHoverImage;
+            this.CloseNormlBack = Resources.CloseNormalImage;
+            this.Controls.Add(this.FindPanel);
+            this.Controls.Add(this.PlayerPanel);
+            this.Controls.Add(this.LogoBox);
             this.EffectCaption = CCWin.TitleType.EffectTitle;
             this.Icon = (Icon) componentResourceManager.GetObject("$this.Icon");
             this.MaximizeBox = false;
-            this.MiniDownBack = (Image) Resources.MiniDownImage;
-            this.MiniMouseBack = (Image) Resources.MiniHoverImage;
-            this.MiniNormlBack = (Image) Resources.MiniNormalImage;
+            this.MiniDownBack = Resources.MiniDownImage;
+            this.MiniMouseBack = Resources.MiniHoverImage;
+            this.MiniNormlBack = Resources.MiniNormalImage;
             this.MiniSize = new Size(28, 28);
             this.Name = "Player";
             this.ShowDrawIcon = false;
