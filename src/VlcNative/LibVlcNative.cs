@@ -88,8 +88,7 @@ namespace VlcNative
             int index;
             for (index = 0; index < args.Length; index++)
             {
-                ref IntPtr slot = ref block.Pointers[index];
-                slot = Marshal.StringToHGlobalAnsi(args[index]);
+                block.Pointers[index] = Marshal.StringToHGlobalAnsi(args[index]);
             }
             IntPtr buffer = IntPtr.Zero;
             int size;
@@ -106,14 +105,12 @@ namespace VlcNative
             {
                 for (freeIndex = 0; freeIndex < args.Length; freeIndex++)
                 {
-                    bool flag = block.Pointers[freeIndex] != IntPtr.Zero;
-                    if (flag)
+                    if (block.Pointers[freeIndex] != IntPtr.Zero)
                     {
                         Marshal.FreeHGlobal(block.Pointers[freeIndex]);
                     }
                 }
-                bool flag2 = buffer != IntPtr.Zero;
-                if (flag2)
+                if (buffer != IntPtr.Zero)
                 {
                     Marshal.FreeHGlobal(buffer);
                 }
@@ -137,8 +134,7 @@ namespace VlcNative
             }
             finally
             {
-                bool flag = buffer != IntPtr.Zero;
-                if (flag)
+                if (buffer != IntPtr.Zero)
                 {
                     Marshal.FreeHGlobal(buffer);
                 }
@@ -160,8 +156,7 @@ namespace VlcNative
             }
             finally
             {
-                bool flag = buffer != IntPtr.Zero;
-                if (flag)
+                if (buffer != IntPtr.Zero)
                 {
                     Marshal.FreeHGlobal(buffer);
                 }
